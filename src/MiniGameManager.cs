@@ -106,9 +106,9 @@ public class MiniGameManager : MonoBehaviour
 			blackCanvasHolder.GetComponent<Animator>().Play("LoadingGameplayDeparting");	
 			opened=true;
 			PlayerPrefs.SetInt("FoodCollectingTut",1);
-			GameObject.Find("Canvas/PopUps").transform.Find("PopUpTutorial").gameObject.SetActive(true);
+			GameObject.Find("Canvas").transform.Find("PopUpTutorial").gameObject.SetActive(true);
 			Invoke("OpenTutorial",0.5f);
-			GameObject.Find("Canvas/PopUps").transform.Find("PopUpTutorial").GetComponent<Animator>().Play("Open");
+			GameObject.Find("Canvas").transform.Find("PopUpTutorial").GetComponent<Animator>().Play("Open");
 		}
 		else
 		{
@@ -123,7 +123,7 @@ public class MiniGameManager : MonoBehaviour
 	}
 	private void OpenTutorial()
 	{
-		GameObject.Find("Canvas/PopUps").transform.Find("PopUpTutorial").GetComponent<Animator>().Play("Open");
+		GameObject.Find("Canvas").transform.Find("PopUpTutorial").GetComponent<Animator>().Play("Open");
 	}
 	public void FinalScore()
 	{
@@ -206,6 +206,11 @@ public class MiniGameManager : MonoBehaviour
 		GameObject.Find("Canvas").transform.Find("PopUpTutorial/AnimationHolder/Body/ButtonsHolder/ButtonClose").GetComponent<Button>().interactable=false;
 		GameObject.Find("Canvas").transform.Find("PopUpTutorial/AnimationHolder/Body").GetComponent<Button>().interactable=false;
 		Invoke("DisableTutorial", 0.9f);
+	}
+
+	public void DisableTutorial()
+	{
+		GameObject.Find("Canvas").transform.Find("PopUpTutorial").gameObject.SetActive(false);
 	}
 
 	public void ShowNoInappPopup()

@@ -41,9 +41,9 @@ public class StartMiniGame : MonoBehaviour, IPointerClickHandler
             // entry 1, so this branch needs an index of at least 4.
             SpriteSlicer2DDemoManager.pointsToScore = GameManager.instance.miniGamesLevelUnlock[transform.parent.parent.GetSiblingIndex() - 4].pointsToScore;
 
+            miniGameType = MiniGameType.Memory;
             GlobalVariables.SaveMiniGameType();
 
-            miniGameType = MiniGameType.Memory;
             SceneManager.LoadScene("MiniGameFruitSlice");
         }
     }
