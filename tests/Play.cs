@@ -2,22 +2,25 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts as a fresh install, with its prefs in its own folder, and builds only the
-/// objects its job looks up.
+/// Each test starts as a fresh install, with its prefs in its own folder and the game's log
+/// caught, and builds only the objects its job looks up.
 /// </summary>
 public abstract class Play
 {
     private readonly Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+    protected readonly StringWriter log = new StringWriter();
 
     protected Play()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", GetType().Name));
         Host.Reset();
+        Console.SetOut(log);
     }
 
     /// <summary>
@@ -37,5 +40,37 @@ public abstract class Play
     protected T Add<T>(string path) where T : Component, new()
     {
         return Obj(path).AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A pop-up as the scenes lay them out: a Menu with its Animator, hidden.
+    /// </summary>
+    protected GameObject PopUp(string path)
+    {
+        Add<Animator>(path);
+        Add<Menu>(path);
+        Obj(path).SetActive(false);
+        return Obj(path);
+    }
+
+    /// <summary>
+    /// Starts the game in the health scene with its persistent managers, then loads the scene.
+    /// </summary>
+    protected void Open(string scene, Action build)
+    {
+        Host.AddScene("health", () =>
+        {
+            Add<Constant>("Constant");
+            Add<RewardNode>("Constant");
+            Add<GlobalVariables>("GlobalVariables");
+            Add<SoundManager>("SoundManager");
+            Add<GameManager>("GameManager");
+        });
+        if (build != null)
+            Host.AddScene(scene, build);
+        Host.LoadFirstScene("health");
+        SceneManager.LoadScene(scene);
+        Host.Frame();
+        Host.Frame();
     }
 }
