@@ -73,4 +73,30 @@ public abstract class Play
         Host.Frame();
         Host.Frame();
     }
+
+    /// <summary>
+    /// Opens a level from the map as a player does: through TransitionScene, after which
+    /// GameManager.onSceneLoaded loads it. The scene's builder may set GameManager's level data.
+    /// </summary>
+    protected void Enter(LevelType type, int level, string scene, Action build)
+    {
+        Open("Map", () =>
+        {
+            LevelOnMapScript onMap = Add<LevelOnMapScript>("Level");
+            onMap.levelType = type;
+            onMap.levelToLoad = level;
+            onMap.mapLevelNumber = level;
+        });
+        Host.AddScene("TransitionScene", () => Add<TransitionScene>("Transition"));
+        Host.AddScene(scene, () =>
+        {
+            Add<Camera>("Main Camera");
+            Obj("Main Camera").tag = "MainCamera";
+            Add<MenuManager>("Canvas");
+            build();
+        });
+        Host.Click(Obj("Level"));
+        Host.Run(3.1f);
+        Host.Frame();
+    }
 }
