@@ -51,6 +51,7 @@ public class PictureTests : Play
         File.Delete(Path.Combine(album, "Garden", screenShot.fileName));
         screenShot.ScreenShotStart();
         Host.Run(1.2f);
+        file = Path.Combine(pictures, screenShot.fileName);
         Assert.True(File.Exists(file));
         answer.SetResult(false);
         Assert.False(File.Exists(file));
