@@ -24,9 +24,7 @@ public class FruitSliceTests : Play
         Add<FruitDestroyer>("FruitDestroyer");
         Add<MenuManager>("Canvas");
         PopUp("Canvas/PopUps/PopUpTimeUp");
-        PopUp("Canvas/PopUps/PopUpMessage");
-        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title");
-        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message");
+        MessagePopUp();
         foreach (string sound in new[] { "bomb", "sliceFruit", "splashFruit" })
         {
             AudioSource source = Add<AudioSource>("SoundManager/" + sound);
@@ -96,7 +94,7 @@ public class FruitSliceTests : Play
         Assert.Equal("0", Obj("Canvas/Time").GetComponent<Text>().text);
         Assert.False(Obj("FruitSpawner").GetComponent<FruitSpawner>().enabled);
         Assert.Contains(6, GlobalVariables.unlockedLevels);
-        Assert.Equal("Level successfully unlocked!", Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message").GetComponent<Text>().text);
+        Assert.Equal("Level successfully unlocked!", MessageText("Message"));
     }
 
     [Fact]

@@ -41,9 +41,7 @@ public class GrowingTests : Play
                 Lot(Body + "/Lots/" + i);
             PopUp("Canvas/PopUps/PopUpTimeUp");
             PopUp("Canvas/PopUps/PopUpLevelCompleteGardenDecoration");
-            PopUp("Canvas/PopUps/PopUpMessage");
-            Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title");
-            Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message");
+            MessagePopUp();
         });
     }
 
@@ -126,7 +124,7 @@ public class GrowingTests : Play
         Assert.Equal(7, used.Count);
         Assert.True(GlobalVariables.GFTutorialPassed);
         Assert.Contains("Basket", Obj(Body + "/CharacterHolder/AnimationHolder").GetComponent<Animator>().triggers);
-        Assert.Equal("GOOD JOB!", Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title").GetComponent<Text>().text);
+        Assert.Equal("GOOD JOB!", MessageText("Title"));
         Assert.Equal(TypeOfPlants.Vegetables, GameManager.instance.typeOfPlants);
         Assert.Same(carrot, Obj(Body + "/Goal/1/Image").GetComponent<Image>().sprite);
         Assert.Equal(ToolType.Showel, Lot(0).expectedToolType);

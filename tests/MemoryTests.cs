@@ -26,9 +26,7 @@ public class MemoryTests : Play
         Add<Timer>("Canvas/Timer");
         Add<MenuManager>("Canvas");
         PopUp("Canvas/PopUps/PopUpTimeUp");
-        PopUp("Canvas/PopUps/PopUpMessage");
-        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title");
-        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message");
+        MessagePopUp();
     }
 
     private CardScript Card(string path)
@@ -95,7 +93,7 @@ public class MemoryTests : Play
         for (int level = 2; level <= 6; level++)
             Solve();
         Assert.Contains(2, GlobalVariables.unlockedLevels);
-        Assert.Equal("CONGRATULATIONS!", Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title").GetComponent<Text>().text);
+        Assert.Equal("CONGRATULATIONS!", MessageText("Title"));
         Assert.True(Timer.instance.gamePaused);
 
         MemoryGameManager.memoryGameManager.FinishedGame();

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -51,6 +52,21 @@ public abstract class Play
         Add<Menu>(path);
         Obj(path).SetActive(false);
         return Obj(path);
+    }
+
+    /// <summary>
+    /// The message pop-up, with the Title and Message texts that MenuManager writes.
+    /// </summary>
+    protected void MessagePopUp()
+    {
+        PopUp("Canvas/PopUps/PopUpMessage");
+        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title");
+        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message");
+    }
+
+    protected string MessageText(string name)
+    {
+        return Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/" + name).GetComponent<Text>().text;
     }
 
     /// <summary>

@@ -8,9 +8,8 @@ public class PopUpTests : Play
     {
         Add<MenuManager>("Canvas");
         PopUp("Canvas/PopUps/PopUpTimeUp");
-        PopUp("Canvas/PopUps/PopUpMessage");
-        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title").text = "old title";
-        Add<Text>("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message");
+        MessagePopUp();
+        Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title").GetComponent<Text>().text = "old title";
         Add<AnimEvents>("Canvas/Sparkle");
     }
 
@@ -35,10 +34,10 @@ public class PopUpTests : Play
         Assert.False(timeUp.activeSelf);
 
         Menus.ShowPopUpMessageCustomMessageText("Level successfully unlocked!");
-        Assert.Equal("old title", Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title").GetComponent<Text>().text);
+        Assert.Equal("old title", MessageText("Title"));
         Menus.ShowPopUpMessage("GOOD JOB!", "Now grow vegetables");
-        Assert.Equal("GOOD JOB!", Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Title").GetComponent<Text>().text);
-        Assert.Equal("Now grow vegetables", Obj("Canvas/PopUps/PopUpMessage/AnimationHolder/Body/Message").GetComponent<Text>().text);
+        Assert.Equal("GOOD JOB!", MessageText("Title"));
+        Assert.Equal("Now grow vegetables", MessageText("Message"));
         Assert.True(Obj("Canvas/PopUps/PopUpMessage").GetComponent<Menu>().IsOpen);
 
         Obj("Canvas/PopUps/PopUpMessage").GetComponent<Menu>().DisableObject("Sparkle");
