@@ -6,7 +6,7 @@ using Xunit;
 public class CleaningTests : Play
 {
     private const string Body = "Canvas/CleaningGardenView/AnimationHolder/Body";
-    private static readonly Vector3 Below = new Vector3(960, 540), Above = new Vector3(960, 1000);
+    private static readonly Vector3 Below = new Vector3(960, 540, 0), Above = new Vector3(960, 1000, 0);
 
     private void Level(CleaningGardenLevel level, params ToolType[] active)
     {
@@ -120,7 +120,7 @@ public class CleaningTests : Play
         Host.BeginDrag(Tool(ToolType.Rake));
         Host.Drag(Tool(ToolType.Rake), Below);
         Host.EndDrag(Tool(ToolType.Rake));
-        Assert.Equal(Vector3.zero, Tool(ToolType.Rake).transform.position);
+        Assert.Equal(new Vector3(0, 0, 0), Tool(ToolType.Rake).transform.position);
         Assert.False(Obj(Body + "/Removable/Leaf1HighLight").activeSelf);
     }
 
@@ -155,7 +155,7 @@ public class CleaningTests : Play
         Assert.False(spray.GetComponent<ToolDrag>().enabled);
         Host.Run(1.1f);
         Assert.True(spray.GetComponent<ToolDrag>().enabled);
-        Assert.Equal(Vector3.zero, spray.transform.position);
+        Assert.Equal(new Vector3(0, 0, 0), spray.transform.position);
         Assert.False(Item("Stain1").activeSelf);
         Assert.False(spray.activeSelf);
         Assert.True(Tool(ToolType.Sponge).activeSelf);

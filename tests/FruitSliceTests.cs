@@ -39,19 +39,19 @@ public class FruitSliceTests : Play
         Add<Rigidbody2D>("Prefabs/" + name);
         Add<BoxCollider2D>("Prefabs/" + name);
         Obj("Prefabs/" + name).tag = tag;
-        Obj("Prefabs").transform.position = new Vector3(1000, 1000);
-        Obj("Prefabs/" + name).transform.position = new Vector3(1000, 1000);
+        Obj("Prefabs").transform.position = new Vector3(1000, 1000, 0);
+        Obj("Prefabs/" + name).transform.position = new Vector3(1000, 1000, 0);
         return Obj("Prefabs/" + name);
     }
 
     private void Swipe(Vector3 world)
     {
-        Vector3 screen = new Vector3(world.x * 108 + 960, world.y * 108 + 540);
-        Host.Mouse(screen - new Vector3(100, 0), true);
+        Vector3 screen = OnScreen(world);
+        Host.Mouse(screen - new Vector3(100, 0, 0), true);
         Host.Frame();
-        Host.Mouse(screen + new Vector3(100, 0), true);
+        Host.Mouse(screen + new Vector3(100, 0, 0), true);
         Host.Frame();
-        Host.Mouse(screen + new Vector3(100, 0), false);
+        Host.Mouse(screen + new Vector3(100, 0, 0), false);
         Host.Frame();
     }
 

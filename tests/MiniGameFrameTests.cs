@@ -43,8 +43,7 @@ public class MiniGameFrameTests : Play
 
     private void Press(string name)
     {
-        Vector3 world = Button(name).transform.position;
-        Vector3 screen = new Vector3(world.x * 108 + 960, world.y * 108 + 540);
+        Vector3 screen = OnScreen(Button(name).transform.position);
         Host.Mouse(screen, true);
         Host.Frame();
         Host.Mouse(screen, false);
@@ -101,7 +100,7 @@ public class MiniGameFrameTests : Play
         Assert.True(Script.internetCheckDone);
         Assert.False(Script.internetOK);
 
-        Vector3 pause = new Vector3(-4 * 108 + 960, -3 * 108 + 540);
+        Vector3 pause = OnScreen(Button("PauseScreenButton").transform.position);
         Host.Mouse(pause, true);
         Host.Frame();
         Assert.Equal(0.9f, Button("PauseScreenButton").transform.localScale.x, 3);

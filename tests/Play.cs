@@ -38,6 +38,14 @@ public abstract class Play
         return made[path] = go;
     }
 
+    /// <summary>
+    /// Where a world point is on the screen, for a camera at the origin (108 pixels a unit).
+    /// </summary>
+    protected static Vector3 OnScreen(Vector3 world)
+    {
+        return new Vector3(world.x * 108 + 960, world.y * 108 + 540, 0);
+    }
+
     protected T Add<T>(string path) where T : Component, new()
     {
         return Obj(path).AddComponent<T>();
