@@ -95,11 +95,13 @@ public class BridgeTests : Play
         Obj("Canvas/Lanbetec").GetComponent<lanbetec>().More();
         Obj("Canvas/Lanbetec").GetComponent<lanbetec>().Privacy();
         Obj("Canvas/Lanbetec").GetComponent<lanbetec>().Close();
+        Obj("Canvas/Exit").GetComponent<ButtonMgr>().more();
+        Obj("Canvas/Exit").GetComponent<ButtonMgr>().clickYS();
         Obj("Canvas/Exit").GetComponent<ButtonMgr>().exit();
         Host.Click(Obj("Canvas/Link"));
         string[] lines = log.ToString().Split('\n').Select(l => l.Trim()).ToArray();
         Assert.Contains("changeState5", lines);
-        Assert.Equal(new[] { "jumpGame", "moreGame", "clickYS", "clickYS", "exit", "exit", "exit" }, lines.Where(l => l == "jumpGame" || l == "moreGame" || l == "clickYS" || l == "exit"));
+        Assert.Equal(new[] { "jumpGame", "moreGame", "clickYS", "clickYS", "exit", "exit", "moreGame", "clickYS", "exit" }, lines.Where(l => l == "jumpGame" || l == "moreGame" || l == "clickYS" || l == "exit"));
         Assert.Contains("OpenURL https://example.org/privacy", lines);
         Assert.False(Host.HasQuit);
 
