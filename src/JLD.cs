@@ -19,6 +19,8 @@ public class JLD : MonoBehaviour
     public void JLSuccess()
     {
         PlayerPrefs.SetString("Unlocked", "1,5,9,13,17,");
+        GlobalVariables.unlockedLevels.Clear();
+        GlobalVariables.LoadUnlockedLevelsFromPrefs();
         Map.instance.UnLockMap();
     }
     public void Update()

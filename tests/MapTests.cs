@@ -111,5 +111,9 @@ public class MapTests : Play
         SceneManager.LoadScene("Map");
         Host.Frame();
         Assert.False(Obj("Canvas/JLD").activeSelf);
+        Host.Frame();
+        Assert.False(Level(5).locked);
+        GameManager.instance.UnlockLevel(2);
+        Assert.Equal("1,5,9,13,17,2,", PlayerPrefs.GetString("Unlocked"));
     }
 }
