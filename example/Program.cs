@@ -76,7 +76,7 @@ public static class Program
             new CleaningGardenLevel
             {
                 numberOfLeaves = 3, numberOfTrash = 2, numberOfWebs = 1,
-                instructions = new List<string> { "Rake the leaves.", "Sweep the path.", "Clip the hedge.", "Spray the stains.", "Wipe the foam.", "Dust off the webs.", "Put the trash in the bin." }
+                instructions = new List<string> { "Put the trash in the bin.", "Rake the leaves.", "Sweep the path.", "Clip the hedge.", "Spray the stains.", "Wipe the foam.", "Dust off the webs." }
             }
         };
     }
@@ -114,6 +114,6 @@ public static class Program
         Make("Text", Make("HintCloud", body)).AddComponent<Text>();
         GameObject tutorial = Make("Tutorial", body);
         tutorial.AddComponent<Animator>();
-        tutorial.AddComponent<TutorialScript>().animationTriggersCleaningGarden = new[] { "rake", "broom", "hand", "duster" };
+        tutorial.AddComponent<TutorialScript>().animationTriggersCleaningGarden = new[] { "hand", "rake", "duster" };
     }
 }
