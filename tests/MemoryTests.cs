@@ -96,6 +96,15 @@ public class MemoryTests : Play
         Assert.Equal("CONGRATULATIONS!", MessageText("Title"));
         Assert.True(Timer.instance.gamePaused);
 
+        Menu message = Obj("Canvas/PopUps/PopUpMessage").GetComponent<Menu>();
+        message.IsOpen = false;
+        message.ResetObject();
+        MemoryGameManager.memoryGameManager.StartGame();
+        Solve();
+        Assert.True(message.gameObject.activeSelf && message.IsOpen);
+        Assert.Equal("Level successfully unlocked!", MessageText("Message"));
+        Assert.True(Timer.instance.gamePaused);
+
         MemoryGameManager.memoryGameManager.FinishedGame();
         Assert.True(Obj("Canvas/PopUps/PopUpFinished").activeSelf);
         Assert.Contains(Obj("Canvas/PopUps/PopUpFinished/Message").GetComponent<Text>().text, new[] { "Great job!", "Well done!", "Congratulations!", "Awesome!" });
