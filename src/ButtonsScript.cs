@@ -470,6 +470,8 @@ public class ButtonsScript : MonoBehaviour
 
 		ResumeGame();
 
+		tutorialHolder.SetActive(false);
+
 	}
 
 
@@ -491,6 +493,8 @@ public class ButtonsScript : MonoBehaviour
 	{
 
 		ResumeGame();
+
+		pauseHolder.SetActive(false);
 
 	}
 

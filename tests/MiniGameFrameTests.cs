@@ -6,7 +6,7 @@ using Xunit;
 public class MiniGameFrameTests : Play
 {
     private const string GameOver = "Canvas/PopUps/PopUpGameOverPortrait/AnimationHolder/Body/BodyContent";
-    private static readonly string[] Buttons = { "PauseScreenButton", "ResumeGameButton", "RestartGameButton", "MainMenuButton", "ExitButton" };
+    private static readonly string[] Buttons = { "PauseScreenButton", "ResumeGameButton", "RestartGameButton", "MainMenuButton", "ExitButton", "TutorialContinueButton" };
 
     private void Build()
     {
@@ -25,6 +25,7 @@ public class MiniGameFrameTests : Play
         Add<Text>(GameOver + "/CoinsFinalSlot/CoinsFinalSlotText").text = "25";
 
         ButtonsScript buttons = Add<ButtonsScript>("ButtonsScript");
+        buttons.tutorialHolder = Obj("TutorialHolder");
         buttons.pauseHolder = Obj("PausePopUpHolder");
         buttons.pauseHolder.SetActive(false);
         buttons.finalPopUpHolder = Obj("FinalPopUpHolder");
@@ -99,6 +100,8 @@ public class MiniGameFrameTests : Play
         Open("MemoryGame", Build);
         Assert.True(Script.internetCheckDone);
         Assert.False(Script.internetOK);
+        Press("TutorialContinueButton");
+        Assert.False(Script.tutorialHolder.activeSelf);
 
         Vector3 pause = OnScreen(Button("PauseScreenButton").transform.position);
         Host.Mouse(pause, true);
@@ -116,6 +119,7 @@ public class MiniGameFrameTests : Play
         Host.Mouse(pause, false);
         Press("ResumeGameButton");
         Assert.True(Script.canPlay);
+        Assert.False(Script.pauseHolder.activeSelf);
         Assert.Equal(0, Button("RestartGameButton").layer);
 
         Script.AddScore(4);
