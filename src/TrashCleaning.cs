@@ -75,10 +75,12 @@ public class TrashCleaning : MonoBehaviour, IPointerEnterHandler {
 
 					
 
-						// The coroutine runs on this item, so it still completes if the pointer
-						// leaves.
-						StartCoroutine (ToolDrag.DisableClippingForSeconds (0.5f));
-						GameManager.instance.RegisterAction (ToolType.Clippers);
+						// The coroutine runs on GameManager, so it still completes if the pointer
+						// leaves or the item is removed. Only the first clip, while the item's
+						// animator is still in "New State", is reported.
+						GameManager.instance.StartCoroutine (ToolDrag.DisableClippingForSeconds (0.5f));
+						if (clippedAnim.GetCurrentAnimatorStateInfo (0).IsName ("New State"))
+							GameManager.instance.RegisterAction (ToolType.Clippers);
 						gameObject.transform.parent.Find(gameObject.name + "HighLight").gameObject.SetActive (false);
 
 
@@ -100,14 +102,15 @@ public class TrashCleaning : MonoBehaviour, IPointerEnterHandler {
 					gameObject.GetComponent<Image> ().color = imageColor;
 					gameObject.transform.parent.Find(gameObject.name + "HighLight").gameObject.GetComponent<Image> ().color = highLightColor;
 
-					// On removal the tool that finished the job is reported, then the highlight
-					// and the item are hidden.
+					// On removal the tool that finished the job is reported, unless it clipped the
+					// item, which its first clip reported. Then the highlight and the item are hidden.
 					if (imageColor.a <= 0) {
-						GameManager.instance.RegisterAction (ToolDrag.toolBeingDragged.GetComponent<ToolDrag> ().toolType);
+						if (currentTrash != TrashType.Clippable)
+							GameManager.instance.RegisterAction (ToolDrag.toolBeingDragged.GetComponent<ToolDrag> ().toolType);
 						gameObject.transform.parent.Find (gameObject.name + "HighLight").gameObject.SetActive (false);
 						gameObject.SetActive (false);
 					}
-				} else {
+				} else if (ToolDrag.toolBeingDragged.GetComponent<ToolDrag> ().enabled) {
 					if (anim != null)
 						anim.SetTrigger (animString);
 					// Shows the foam whose number matches this item's number, so an item named X3

@@ -137,6 +137,14 @@ public class CleaningTests : Play
         Assert.False(Obj(Body + "/Removable/Branch1HighLight").activeSelf);
         Host.PointerEnter(Item("Branch2"));
         Assert.Empty(Item("Branch2").GetComponent<Animator>().triggers);
+        Item("Branch1").GetComponent<Animator>().Play("clipped1");
+        for (int i = 0; i < 2; i++)
+        {
+            Host.Run(0.6f);
+            Host.PointerEnter(Item("Branch1"));
+        }
+        Assert.False(Item("Branch1").activeSelf);
+        Assert.True(clippers.activeSelf);
         Host.Run(0.6f);
         Host.PointerEnter(Item("Branch2"));
         Assert.False(clippers.activeSelf);

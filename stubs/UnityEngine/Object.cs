@@ -92,6 +92,9 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             isActive = value;
+            // As in Unity, deactivating an object ends the coroutines running on it and below it.
+            foreach (Coroutine c in Engine.coroutines)
+                c.stopped |= c.owner != null && !c.owner.gameObject.activeInHierarchy;
             Engine.Wake(this);
         }
 
