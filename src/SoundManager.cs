@@ -1,7 +1,8 @@
 /*
  * Plays menu, gameplay and tool sounds through assigned AudioSources and honors two static music
  * and sound switches restored from PlayerPrefs. Other scripts reach it through Instance, which
- * finds the scene object once and caches it, and Start keeps that object alive across scene loads.
+ * finds the scene object once and caches it, and Start keeps that object alive across scene loads
+ * and destroys any later copy, such as the one a reloaded scene brings.
  * Each play call checks its switch and that a clip is assigned, so a missing clip is skipped
  * without error. Music stops through a per-frame fade coroutine, and the mute calls act on the
  * child AudioSources.
@@ -63,6 +64,11 @@ public class SoundManager : MonoBehaviour
 
 	void Start() 
 	{
+		if (Instance != this)
+		{
+			Destroy (gameObject);
+			return;
+		}
 		DontDestroyOnLoad (gameObject);
 		// Both values are read only when the SoundOn key exists, so a first launch keeps the
 		// default of 1 for each.

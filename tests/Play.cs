@@ -78,7 +78,8 @@ public abstract class Play
     }
 
     /// <summary>
-    /// Starts the game in the health scene with its persistent managers, then loads the scene.
+    /// Starts the game in the health scene with its persistent managers, once a launch, then loads
+    /// the scene.
     /// </summary>
     protected void Open(string scene, Action build)
     {
@@ -92,7 +93,8 @@ public abstract class Play
         });
         if (build != null)
             Host.AddScene(scene, build);
-        Host.LoadFirstScene("health");
+        if (GameManager.instance == null)
+            Host.LoadFirstScene("health");
         SceneManager.LoadScene(scene);
         Host.Frame();
         Host.Frame();

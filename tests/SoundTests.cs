@@ -79,7 +79,9 @@ public class SoundTests : Play
     [Fact]
     public void MuteAndUnmuteEverySound()
     {
-        Open("Home", null);
+        SoundManager copy = null;
+        Open("Home", () => copy = Add<SoundManager>("SoundManagerCopy"));
+        Assert.True(copy == null);
         AudioSource alert = Source("Alert", true), pop = Source("PopUp", false);
         SoundManager.Instance.MuteAllSounds();
         Assert.True(alert.mute && pop.mute);
