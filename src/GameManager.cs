@@ -151,7 +151,7 @@ public class GameManager : MonoBehaviour
         }
         if(GlobalVariables.unlockedLevels.Contains(mapLevelNumber + 1) && GlobalVariables.nextToPlay < mapLevelNumber + 1)
         {
-            GlobalVariables.nextToPlay = mapLevelNumber + 4;
+            GlobalVariables.nextToPlay = mapLevelNumber + 1;
         }
         GlobalVariables.SaveNextToPlay();
 
@@ -450,11 +450,9 @@ public class GameManager : MonoBehaviour
 
             int number;
             string indexes = PlayerPrefs.GetString("GD" + levelNumber.ToString());
-            for (int i = 0; i < indexes.Length; i++)
+            foreach (string currValue in indexes.Split(','))
             {
-                char currValue = indexes[i];
-
-                if (int.TryParse(currValue.ToString(), out number))
+                if (int.TryParse(currValue, out number))
                 {
                     currentGDLevel.indexesOfSprites.Add(number);
                 }
@@ -501,6 +499,7 @@ public class GameManager : MonoBehaviour
         currentGFLevel = gardeningFlowersLevels[level - 1].Clone();
 
         timer = gardeningFlowersTimes[level - 1];
+        StopTimerCoroutine();
         timerCoroutine = StartCoroutine("TimerCountdown");
 
         ResetSeedPanels();

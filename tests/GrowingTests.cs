@@ -152,6 +152,8 @@ public class GrowingTests : Play
     public void TimeRunningOutShowsPopUpTimeUp()
     {
         Level(2);
+        Host.Run(0.5f);
+        GameManager.instance.RestartLevel();
         Assert.Equal("0 : 01", Obj(Body + "/Timer/Text").GetComponent<Text>().text);
         Host.Run(2.3f);
         Assert.False(Obj("Canvas/PopUps/PopUpTimeUp").activeSelf);

@@ -105,7 +105,7 @@ public class ProgressTests : Play
 
     [Theory]
     [InlineData("1,", 1, 1, new[] { 1, 5 }, 1)]
-    [InlineData("1,2,", 1, 1, new[] { 1, 2, 5 }, 5)]
+    [InlineData("1,2,", 1, 1, new[] { 1, 2, 5 }, 2)]
     [InlineData("1,2,4,", 4, 4, new[] { 1, 2, 4 }, 4)]
     public void FinishingAMapLevel(string saved, int level, int nextBefore, int[] unlocked, int nextAfter)
     {
