@@ -143,7 +143,7 @@ public class MiniGameManager : MonoBehaviour
 		{
 			measuring = false;
 			stopTime = DateTime.Now;
-			totalSeconds = (int)(stopTime - beginTime).TotalSeconds;
+			totalSeconds += (int)(stopTime - beginTime).TotalSeconds;
 		}
 	}
 

@@ -129,6 +129,8 @@ public class ScreenShot : MonoBehaviour {
 		
 		string dateTime = d + " " + t;
 
+		if (screenshot != null)
+			Destroy(screenshot);
 		screenshot = new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
 
         GameObject.Find("Canvas").transform.Find("GardenDecoration/AnimationHolder/Body/UI").gameObject.SetActive(false);

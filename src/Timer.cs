@@ -23,13 +23,13 @@ public class Timer : MonoBehaviour
         gamePaused = true;
         seconds = MemoryGameManager.startingTime % 60f;
         minutes = (int)MemoryGameManager.startingTime / 60;
-        timer.text = seconds.ToString() + ":00";
+        timer.text = minutes.ToString() + ":" + seconds.ToString("00");
         instance = this;
     }
 
     public void AddTime(float sec)
     {
-        seconds += sec;
+        SetTime(minutes * 60 + seconds + sec);
     }
 
     public void SetTime(float sec)

@@ -121,7 +121,7 @@ public class MemoryTests : Play
     {
         MemoryGameManager.startingTime = 6;
         Open("MemoryGame", BuildMemoryGame);
-        Assert.Equal("6:00", Obj("Canvas/Timer").GetComponent<Text>().text);
+        Assert.Equal("0:06", Obj("Canvas/Timer").GetComponent<Text>().text);
         Host.Run(2.5f);
         Assert.Equal(0f, Obj("Canvas/Timer").GetComponent<Text>().color.g);
         Host.Run(5f);

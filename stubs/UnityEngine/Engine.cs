@@ -94,6 +94,12 @@ namespace UnityEngine
         {
             if (obj == null)
                 return;
+            // An asset such as a texture has nothing to release here; it only counts as null.
+            if (!(obj is GameObject) && !(obj is Component))
+            {
+                obj.destroyed = true;
+                return;
+            }
             List<Component> dying;
             GameObject go = obj as GameObject;
             if (go != null)
