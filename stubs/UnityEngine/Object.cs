@@ -93,8 +93,9 @@ namespace UnityEngine
         {
             isActive = value;
             // As in Unity, deactivating an object ends the coroutines running on it and below it.
-            foreach (Coroutine c in Engine.coroutines)
-                c.stopped |= c.owner != null && !c.owner.gameObject.activeInHierarchy;
+            if (!value)
+                foreach (Coroutine c in Engine.coroutines)
+                    c.stopped |= c.owner != null && !c.owner.gameObject.activeInHierarchy;
             Engine.Wake(this);
         }
 
