@@ -6,25 +6,25 @@ public class LocalizationManager
     private static LocalizationManager _instance;
     private const string chinese = "zh";
     private const string english = "en";
-    private const string mytextlang = "lang";
+    private const string langKey = "lang";
     public string language = "zh";
-    private Dictionary<string, string> dic1 = new Dictionary<string, string>();
-    private Dictionary<string, string> dic2 = new Dictionary<string, string>();
+    private Dictionary<string, string> chineseTexts = new Dictionary<string, string>();
+    private Dictionary<string, string> englishTexts = new Dictionary<string, string>();
 
     public LocalizationManager()
     {
-        TextAsset bindata = Resources.Load<TextAsset>(mytextlang) as TextAsset;
-        string text = bindata.text;
-        string[] line = text.Split('\n');
-        foreach (string s in line)
+        TextAsset langAsset = Resources.Load<TextAsset>(langKey);
+        string text = langAsset.text;
+        string[] lines = text.Split('\n');
+        foreach (string s in lines)
         {
             if (string.IsNullOrEmpty(s))
             {
                 continue;
             }
-            string[] l = s.Split('=');
-            dic1.Add(l[0], l[1]);
-            dic2.Add(l[0], l[2]);
+            string[] parts = s.Split('=');
+            chineseTexts.Add(parts[0], parts[1]);
+            englishTexts.Add(parts[0], parts[2]);
         }
     }
 
@@ -35,18 +35,18 @@ public class LocalizationManager
             if (_instance == null)
             {
                 _instance = new LocalizationManager();
-                if (!PlayerPrefs.HasKey(mytextlang))
+                if (!PlayerPrefs.HasKey(langKey))
                 {
                     if (Constant.instance.getChannel() == "overseas")
                     {
-                        PlayerPrefs.SetString(mytextlang, english);
+                        PlayerPrefs.SetString(langKey, english);
                     }
                     else
                     {
-                        PlayerPrefs.SetString(mytextlang, chinese);
+                        PlayerPrefs.SetString(langKey, chinese);
                     }
                 }
-                _instance.setLang(PlayerPrefs.GetString(mytextlang));
+                _instance.setLang(PlayerPrefs.GetString(langKey));
             }
             return _instance;
         }
@@ -55,29 +55,29 @@ public class LocalizationManager
     public void setLang(string lan)
     {
         language = lan;
-        PlayerPrefs.SetString(mytextlang, lan);
+        PlayerPrefs.SetString(langKey, lan);
     }
 
     public string GetValue(string key)
     {
         if (language == chinese)
         {
-            if (!dic1.ContainsKey(key))
+            if (!chineseTexts.ContainsKey(key))
             {
                 return null;
             }
             string res = null;
-            dic1.TryGetValue(key, out res);
+            chineseTexts.TryGetValue(key, out res);
             return res;
         }
         else
         {
-            if (!dic2.ContainsKey(key))
+            if (!englishTexts.ContainsKey(key))
             {
                 return null;
             }
             string res = null;
-            dic2.TryGetValue(key, out res);
+            englishTexts.TryGetValue(key, out res);
             return res;
         }
     }
