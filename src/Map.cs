@@ -19,52 +19,52 @@ public class Map : MonoBehaviour
 
 	public void UnLockMap()
 	{
-		Transform transform = GameObject.Find("Canvas").transform.Find("MapMenu/AnimationHolder/Body/Scroll View/Viewport/Map/Levels");
-		for (int i = 1; i <= transform.childCount; i++)
+		Transform levels = GameObject.Find("Canvas").transform.Find("MapMenu/AnimationHolder/Body/Scroll View/Viewport/Map/Levels");
+		for (int i = 1; i <= levels.childCount; i++)
 		{
-			transform.GetChild(i - 1).GetComponent<LevelOnMapScript>().locked = false;
+			levels.GetChild(i - 1).GetComponent<LevelOnMapScript>().locked = false;
 			if (GlobalVariables.nextToPlay == i)
 			{
-				transform.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = nextToPlaySprite;
+				levels.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = nextToPlaySprite;
 			}
 			else
 			{
-				transform.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = playedSprite;
+				levels.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = playedSprite;
 			}
 			if (GlobalVariables.finishedLevels.Contains(i))
 			{
-				transform.GetChild(i - 1).GetChild(0).gameObject.SetActive(false);
-				transform.GetChild(i - 1).GetChild(1).gameObject.SetActive(false);
-				transform.GetChild(i - 1).GetChild(2).gameObject.SetActive(true);
+				levels.GetChild(i - 1).GetChild(0).gameObject.SetActive(false);
+				levels.GetChild(i - 1).GetChild(1).gameObject.SetActive(false);
+				levels.GetChild(i - 1).GetChild(2).gameObject.SetActive(true);
 			}
 		}
 	}
 
 	public void RefreshMap()
 	{
-		Transform transform = GameObject.Find("Canvas").transform.Find("MapMenu/AnimationHolder/Body/Scroll View/Viewport/Map/Levels");
-		for (int i = 1; i <= transform.childCount; i++)
+		Transform levels = GameObject.Find("Canvas").transform.Find("MapMenu/AnimationHolder/Body/Scroll View/Viewport/Map/Levels");
+		for (int i = 1; i <= levels.childCount; i++)
 		{
 			if (!GlobalVariables.unlockedLevels.Contains(i))
 			{
-				transform.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = lockedSprite;
-				transform.GetChild(i - 1).GetComponent<LevelOnMapScript>().locked = true;
+				levels.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = lockedSprite;
+				levels.GetChild(i - 1).GetComponent<LevelOnMapScript>().locked = true;
 				continue;
 			}
-			transform.GetChild(i - 1).GetComponent<LevelOnMapScript>().locked = false;
+			levels.GetChild(i - 1).GetComponent<LevelOnMapScript>().locked = false;
 			if (GlobalVariables.nextToPlay == i)
 			{
-				transform.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = nextToPlaySprite;
+				levels.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = nextToPlaySprite;
 			}
 			else
 			{
-				transform.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = playedSprite;
+				levels.GetChild(i - 1).GetChild(1).GetComponent<Image>().sprite = playedSprite;
 			}
 			if (GlobalVariables.finishedLevels.Contains(i))
 			{
-				transform.GetChild(i - 1).GetChild(0).gameObject.SetActive(false);
-				transform.GetChild(i - 1).GetChild(1).gameObject.SetActive(false);
-				transform.GetChild(i - 1).GetChild(2).gameObject.SetActive(true);
+				levels.GetChild(i - 1).GetChild(0).gameObject.SetActive(false);
+				levels.GetChild(i - 1).GetChild(1).gameObject.SetActive(false);
+				levels.GetChild(i - 1).GetChild(2).gameObject.SetActive(true);
 			}
 		}
 	}
