@@ -644,8 +644,6 @@ public class GameManager : MonoBehaviour
         typeOfPlants = type;
         UpdateRequests(typeOfPlants);
 
-        GameObject toolHolder = GameObject.FindGameObjectWithTag("Tools");
-
         ResetSeedPanels();
 
 

@@ -5,7 +5,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine;
 
 public class OrderIconOnClick : MonoBehaviour, IPointerClickHandler {
     public void OnPointerClick(PointerEventData eventData)

@@ -4,7 +4,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine;
 
 public class PlayButtonSound : MonoBehaviour, IPointerClickHandler {
     public void OnPointerClick(PointerEventData eventData)
