@@ -75,8 +75,7 @@ public class ScreenShot : MonoBehaviour {
                 {
                     AndroidJavaObject utilsClass = jc.CallStatic<AndroidJavaObject>("CreateInstance");
                     utilsClass.Call("setContext", currentActivity);
-                    string gallery = utilsClass.Call<string>("returnGalleryFolder");
-                    return gallery;
+                    return utilsClass.Call<string>("returnGalleryFolder");
                 }
             }
         }
@@ -135,10 +134,10 @@ public class ScreenShot : MonoBehaviour {
 
         GameObject.Find("Canvas").transform.Find("GardenDecoration/AnimationHolder/Body/UI").gameObject.SetActive(false);
 
-        GameObject wb = GameObject.Find("ZenvirixBanner");
-        if (wb != null)
+        GameObject banner = GameObject.Find("ZenvirixBanner");
+        if (banner != null)
         {
-            wb.SetActive(false);
+            banner.SetActive(false);
         }
 
 
@@ -154,15 +153,14 @@ public class ScreenShot : MonoBehaviour {
 
         // The UI and banner come back only after the pixels have been read.
         GameObject.Find("Canvas").transform.Find("GardenDecoration/AnimationHolder/Body/UI").gameObject.SetActive(true);
-        if (wb != null)
+        if (banner != null)
         {
-            wb.SetActive(true);
+            banner.SetActive(true);
         }
 
         yield return new WaitForSeconds(0.2f);
 
-        GameObject dspm = GameObject.Find("DialogSavePictureManager");
-        dspm.GetComponent<DialogSavePictureManager>().ShowDialog("Save picture to gallery", screenshot);
+        GameObject.Find("DialogSavePictureManager").GetComponent<DialogSavePictureManager>().ShowDialog("Save picture to gallery", screenshot);
 
 
         byte[] bytes = screenshot.EncodeToPNG();
@@ -206,13 +204,13 @@ public class ScreenShot : MonoBehaviour {
 	   Debug.Log ("C# CHECK FOR PERMISSION");
        try
        {
-		   using (AndroidJavaClass test = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		   using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
            {
-			   using (AndroidJavaObject a1 = test.GetStatic<AndroidJavaObject>("currentActivity"))
+			   using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                {
 				   // Calls a method on the activity itself; any failure, including running off
 				   // Android, is caught and only logged.
-				   a1.Call("checkPermissionAndRun");
+				   currentActivity.Call("checkPermissionAndRun");
                }
            }
        }
