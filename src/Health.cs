@@ -1,6 +1,6 @@
 /*
  * Shows the health notice for three seconds before loading Splash, or hides it and loads Splash at
- * once for the channels 'none', 'overseas' and one other. It also saves 'lang' as 'en' for
+ * once for the channels 'none', 'overseas' and 'hwedu'. It also saves 'lang' as 'en' for
  * 'overseas' and 'zh' otherwise.
  */
 using UnityEngine;

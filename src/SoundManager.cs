@@ -116,12 +116,12 @@ public class SoundManager : MonoBehaviour
 	/// reaches without overshooting. With volume 1 and step 0.005 this takes 200 frames. The
 	/// original volume is put back after Stop so the next Play is not silent.
 	/// </summary>
-	IEnumerator FadeOut(AudioSource sound, float time)
+	IEnumerator FadeOut(AudioSource sound, float step)
 	{
 		float originalVolume = sound.volume;
 		while (sound.volume != 0) 
 		{
-			sound.volume = Mathf.MoveTowards (sound.volume, 0, time);
+			sound.volume = Mathf.MoveTowards (sound.volume, 0, step);
 			yield return null;
 		}
 		sound.Stop ();

@@ -209,10 +209,10 @@ public class ToolDrag : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndDrag
 	/// </summary>
 	public static IEnumerator DisableClippingForSeconds(float sec)
 	{
-		GameObject toolwasbeingDragged = ToolDrag.toolBeingDragged;
+		GameObject tool = toolBeingDragged;
 		toolBeingDragged.GetComponent<ToolDrag>().toolType = ToolType.Seeds;
 		yield return new WaitForSeconds (sec);
-		toolwasbeingDragged.GetComponent<ToolDrag>().toolType = ToolType.Clippers;
+		tool.GetComponent<ToolDrag>().toolType = ToolType.Clippers;
 
 
 	}
