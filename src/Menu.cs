@@ -29,10 +29,10 @@ public class Menu : MonoBehaviour
     // Disables game object found by the parameter name
     public void DisableObject(string gameObjectName)
     {
-        GameObject temp = GameObject.Find(gameObjectName);
+        GameObject found = GameObject.Find(gameObjectName);
 
-        if (temp != null)
-            if (temp.activeSelf)
-                temp.SetActive(false);
+        if (found != null)
+            if (found.activeSelf)
+                found.SetActive(false);
     }
 }
